@@ -1,6 +1,3 @@
-using WKLib;
-using WKLib.Loading;
-
 namespace WKLocalizationDebugger.Scanners
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using WKLib.Loading;
-
 namespace WKLocalizationDebugger.Scanners
 {
     public class QuietOSScanner : TranslationScanner

@@ -24,12 +24,12 @@ public class ExportTab : ITab
 
         GroupsToggles = new(
             source: null,
-            getLabel: g => g.GroupName,
-            onClick: g => Export(g),
-            selectLabel: "Select translations",
-            deselectAll: "Deselect All",
-            selectAll: "Select All",
-            toggleOn: "Export"
+            entryLabelGetter: g => g.GroupName,
+            entryAction: g => Export(g),
+            titleLabel: "Select translations",
+            deselectAllLabel: "Deselect All",
+            selectAllLabel: "Select All",
+            entryActionLabel: "Export"
         );
     }
 

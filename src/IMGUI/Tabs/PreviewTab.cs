@@ -38,10 +38,10 @@ public class PreviewTab : ITab
 
         Dropdown = new(
             source: null,
-            placeholder: "(No translations selected)",
-            searchPlaceholder: "Search translations",
-            noOptionsText: "No translations found.",
-            labelFormat: "{groupName} ({count})"
+            dropdownPlaceholder: "(No translations selected)",
+            searchStringPlaceholder: "Search translations",
+            noGroupsPlaceholder: "No translations found.",
+            foldoutTitleTemplate: "{groupName} ({count})"
         );
 
         Tables = new();

@@ -26,12 +26,12 @@ public class ScanTab : ITab
 
         ScannersToggles = new(
             source: null,
-            getLabel: s => GetScannerLabel(s),
-            onClick: s => s.Scan(),
-            selectLabel: "Select scanning targets",
-            deselectAll: "Deselect All",
-            selectAll: "Select All",
-            toggleOn: "Scan"
+            entryLabelGetter: s => GetScannerLabel(s),
+            entryAction: s => s.Scan(),
+            titleLabel: "Select scanning targets",
+            deselectAllLabel: "Deselect All",
+            selectAllLabel: "Select All",
+            entryActionLabel: "Scan"
         );
     }
 
