@@ -260,7 +260,7 @@ public class OS_Filesystem
 {
     public class FileInfo
     {
-        public enum fileType { FOLDER, DOCUMENT, DOCUMENT_NONTEXT, IMAGE, AUDIO }
+        public enum fileType { FOLDER, DOCUMENT, DOCUMENT_NONTEXT, IMAGE }
 
         public string name, data;
         public fileType type;

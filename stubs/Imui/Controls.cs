@@ -32,7 +32,7 @@ namespace Imui.Controls
     [Flags]
     public enum ImTooltipShow { IF_HOVERED = 1, IF_ACTIVE = 2, HoverByDefault = IF_HOVERED }
 
-    public enum ImTableFlag { None = 0, RowBackground = 1 }
+    public enum ImTableFlag { RowBackground = 1 }
 
     public static class ImText
     {

@@ -193,7 +193,7 @@ namespace Imui.Rendering
 {
     public enum ImTextOverflow { Overflow, Ellipsis }
 
-    public enum ImGlyphRenderMode { Normal, InterSDF }
+    public enum ImGlyphRenderMode { InterSDF }
 
     public struct ImTextSettings
     {
