@@ -71,7 +71,7 @@ public class JobTests
         Assert.Equal(["Scan", "Export", "Preview", "Settings"], window.TabNames);
 
         World.ScanAll();
-        var frame = World.Show("Export");
+        World.Show("Export");
 
         Assert.IsType<ExportTab>(World.Window.ActiveTab);
         Assert.Same(TranslationManager.Catalog.TranslationGroups, ((ExportTab)World.Window.ActiveTab).Groups);
