@@ -56,7 +56,7 @@ public class PreviewTab : ITab
 
     public void UpdateAllTranslaions()
     {
-        AllTranslations = TranslationManager.Catalog.GetAllTranslations();
+        AllTranslations = TranslationManager.Catalog?.GetAllTranslations();
     }
 
     public void UpdateDropdown()
