@@ -91,7 +91,7 @@ public class JobTests
         Assert.Subset(groups.ToHashSet(), new[] { "AnnouncementSubtitles", "MotherSubtitles", "Gamemodes", "LocationNames", "Cosmetics",
             "Trinkets", "Perks", "FacilityUpgrades", "ProgressionUnlocks", "Achievements", "Objectives", "Items", "QuietOS",
             "TextScrawls", "MainMenu", "GlobalTexts", "Documents", "Notes" }.ToHashSet());
-        var paths = TranslationManager.Catalog.GetAllTranslations().ToDictionary(t => t.name, t => t.translation);
+        var paths = TranslationManager.Catalog.GetAllTranslations().ToDictionary(t => t.name, t => t.translations);
         Assert.Equal("Welcome, climber.<delay=1.5> Mind the gap.",
             paths["AnnouncementSubtitles.AnnouncementSubtitles"].Single(t => t.Key == "announcement_welcome").OriginalText);
         Assert.Contains(paths["Trinkets.TrinketTitles"], t => t.Key == "Pebble" && t.OriginalText == "Pebble");
@@ -107,7 +107,7 @@ public class JobTests
         World.Frame("click Custom Localizations (from WKLocalizationLoader)");
         World.Frame("click " + World.Control(frame, "<Scan>"));
 
-        var lines = TranslationManager.Catalog.GetAllTranslations().ToDictionary(t => t.name, t => t.translation);
+        var lines = TranslationManager.Catalog.GetAllTranslations().ToDictionary(t => t.name, t => t.translations);
         var welcome = lines["AnnouncementSubtitles.AnnouncementSubtitles"].Single(t => t.Key == "announcement_welcome");
         Assert.Equal("Welcome, climber.<delay=1.5> Mind the gap.", welcome.OriginalText);
         Assert.Equal("Bienvenue, grimpeur.<delay=1.5> Attention à la marche.", welcome.TranslatedText);

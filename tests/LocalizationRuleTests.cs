@@ -18,10 +18,10 @@ public class LocalizationRuleTests
 
         var all = catalog.GetAllTranslations();
         Assert.Equal(["Perks.PerkTitles", "Perks.Other"], all.ConvertAll(t => t.name));
-        var grip = all[0].translation[0];
+        var grip = all[0].translations[0];
         Assert.Equal(("grip", "Strong Grip", "Poigne"), (grip.Key, grip.OriginalText, grip.TranslatedText));
-        Assert.Equal(2, all[0].translation.Count);
-        var other = Assert.Single(all[1].translation);
+        Assert.Equal(2, all[0].translations.Count);
+        var other = Assert.Single(all[1].translations);
         Assert.Equal((null, "Traduit"), (other.OriginalText, other.TranslatedText));
     }
 

@@ -10,7 +10,7 @@ public class ScannerRuleTests
     private readonly TranslationCatalog catalog = new();
 
     private Dictionary<string, List<string>> Texts() => catalog.GetAllTranslations()
-        .ToDictionary(t => t.name, t => t.translation.Select(e => e.Key == e.OriginalText ? e.Key : $"{e.Key}={e.OriginalText}").ToList());
+        .ToDictionary(t => t.name, t => t.translations.Select(e => e.Key == e.OriginalText ? e.Key : $"{e.Key}={e.OriginalText}").ToList());
 
     [Fact]
     public void ItemDataStringsAreReadAsDiskWhenTheFirstIsANameElseAsNotes()

@@ -47,7 +47,7 @@ namespace WKLocalizationDebugger.Localization
             return true;
         }
 
-        public List<(string name, List<Translation> translation)> GetAllTranslations()
+        public List<(string name, List<Translation> translations)> GetAllTranslations()
         {
             // Flattens to one entry per subgroup named "Group.Subgroup", such as
             // "Perks.PerkTitles"; subgroups with a null translation list are left out.

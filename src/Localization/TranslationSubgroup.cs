@@ -138,10 +138,10 @@ public class TranslationSubgroup
         string key = translation.Key;
         // A matching entry is updated in place and the passed object is not stored. Both texts are
         // overwritten, even with null.
-        if (TryGetTranslation(key, out Translation registled))
+        if (TryGetTranslation(key, out Translation registered))
         {
-            registled.OriginalText = translation.OriginalText;
-            registled.TranslatedText = translation.TranslatedText;
+            registered.OriginalText = translation.OriginalText;
+            registered.TranslatedText = translation.TranslatedText;
             return;
         }
 

@@ -57,19 +57,19 @@ namespace WKLocalizationDebugger.IMGUI.Controls
             bool clipClickableAreaHeight = true)
         {
             // Canvas.Text fills this with the area the drawn text covers.
-            ImRect clippedTextRect_ = default;
-            gui.Canvas.Text(text.AsSpan(), color, textRect, ref textSettings, ref clippedTextRect_);
+            ImRect clippedTextRect = default;
+            gui.Canvas.Text(text.AsSpan(), color, textRect, ref textSettings, ref clippedTextRect);
 
             var clickableRect = new ImRect(textRect);
             if (clipClickableAreaWidth)
             {
-                clickableRect.X = clippedTextRect_.X;
-                clickableRect.W = clippedTextRect_.W;
+                clickableRect.X = clippedTextRect.X;
+                clickableRect.W = clippedTextRect.W;
             }
             if (clipClickableAreaHeight)
             {
-                clickableRect.Y = clippedTextRect_.Y;
-                clickableRect.H = clippedTextRect_.H;
+                clickableRect.Y = clippedTextRect.Y;
+                clickableRect.H = clippedTextRect.H;
             }
 
             // The layout advances by the clickable rect, not by textRect.

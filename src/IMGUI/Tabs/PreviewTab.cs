@@ -49,12 +49,12 @@ public class PreviewTab : ITab
 
     public void Update()
     {
-        UpdateAllTranslaions();
+        UpdateAllTranslations();
         UpdateDropdown();
         UpdateTable();
     }
 
-    public void UpdateAllTranslaions()
+    public void UpdateAllTranslations()
     {
         AllTranslations = TranslationManager.Catalog?.GetAllTranslations();
     }
@@ -136,7 +136,7 @@ public class PreviewTab : ITab
         List<Translation> translations = new();
 
         // The catalog is re-read so the table also gets entries scanned after the last Update.
-        UpdateAllTranslaions();
+        UpdateAllTranslations();
 
         if (AllTranslations != null)
         {
