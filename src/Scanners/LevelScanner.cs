@@ -10,14 +10,12 @@ public class LevelScanner : TranslationScanner
     {
         var assetDatabase = GetFullAssetDatabase();
         // Without a database the asset lists are skipped, but zone titlers are still scanned.
-        if (assetDatabase == null) { }
-        else assetDatabase.regionAssets?.ForEach((i) => HandleRegion(i));
-
-        if (assetDatabase == null) { }
-        else assetDatabase.subRegionAssets?.ForEach((i) => HandleSubregion(i));
-
-        if (assetDatabase == null) { }
-        else assetDatabase.levelAssets?.ForEach((i) => HandleLevelAssetHolder(i));
+        if (assetDatabase != null)
+        {
+            assetDatabase.regionAssets?.ForEach((i) => HandleRegion(i));
+            assetDatabase.subRegionAssets?.ForEach((i) => HandleSubregion(i));
+            assetDatabase.levelAssets?.ForEach((i) => HandleLevelAssetHolder(i));
+        }
 
         Scan<UT_ZoneTitler>((o) => HandleZoneTitler(o));
     }
