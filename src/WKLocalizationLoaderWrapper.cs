@@ -12,7 +12,7 @@ public static class WKLocalizationLoaderWrapper
     /// FlattenHierarchy together with Static also exposes public static members declared on base
     /// classes.
     /// </summary>
-    public const System.Reflection.BindingFlags MEMBER_FLAGS = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.FlattenHierarchy;
+    public const BindingFlags MEMBER_FLAGS = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
 
     public static Assembly PluginAssembly;
 

@@ -63,7 +63,7 @@ namespace WKLocalizationDebugger.Scanners
                 case "roachtrader":     (groupName, subgroupName) = ("RoachTraderSubtitles",         "RoachTraderSubtitles");      break;
                 case "sound":           (groupName, subgroupName) = ("ClosedCaptionSubtitles",       "ClosedCaptionSubtitles");    break;
                 default:                (groupName, subgroupName) = (id,                             id);                          break;
-            };
+            }
 
             // The file's own keys are kept, so entries line up with the game's keys.
             foreach (var (key, text) in lines)

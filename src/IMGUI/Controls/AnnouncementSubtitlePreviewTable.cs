@@ -172,12 +172,11 @@ namespace WKLocalizationDebugger.IMGUI.Controls
                 && WKLocalizationLoaderWrapper.TryGetModuleClassField(TimingModuleName, TimingFieldName, out var timingsField)
                 && timingsField?.FieldType == typeof(Dictionary<string, List<float>>)
                 && timingsField.GetValue(null) is Dictionary<string, List<float>> timings
-                && timings != null
                 && timings.TryGetValue(key, out var timingValues)
                 && timingValues != null
                 && timingValues.Count > 0)
             {
-                length = timingValues.Max(t => t);
+                length = timingValues.Max();
                 return true;
             }
 

@@ -19,7 +19,7 @@ namespace WKLocalizationDebugger.IMGUI.Controls
 
         // When buttonWidth is negative, calculate the width of each tab automatically.
         public static bool Draw(
-            Imui.Core.ImGui gui,
+            ImGui gui,
             List<string> tabNames,
             ref int activeTabIndex,
             float buttonWidth = -1)
@@ -66,7 +66,7 @@ namespace WKLocalizationDebugger.IMGUI.Controls
         /// the inactive ones.
         /// </summary>
         public static bool ActiveTabButton(
-            Imui.Core.ImGui gui,
+            ImGui gui,
             string tabName,
             ImTextSettings textSettings,
             Color32 tabNameColor,
@@ -76,12 +76,12 @@ namespace WKLocalizationDebugger.IMGUI.Controls
             return ImButton.InvisibleButton(gui, buttonRect);
         }
 
-        public static bool InactiveTabButton(Imui.Core.ImGui gui, string tabName, ImRect buttonRect)
+        public static bool InactiveTabButton(ImGui gui, string tabName, ImRect buttonRect)
         {
             return ImButton.Button(gui, tabName.AsSpan(), buttonRect);
         }
 
-        public static float GetDefaultTabButtonWidth(Imui.Core.ImGui gui, string tabName, ImTextSettings textSettings)
+        public static float GetDefaultTabButtonWidth(ImGui gui, string tabName, ImTextSettings textSettings)
         {
             var tabTextSize = ImText.MeasureTextSize(gui, tabName.AsSpan(), ref textSettings, default);
             return tabTextSize.x + gui.Style.Layout.Indent * 2;

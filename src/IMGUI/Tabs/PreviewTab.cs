@@ -78,7 +78,7 @@ public class PreviewTab : ITab
         // implemented", [UI.Texts]) and ("Preview implemented", [Notes.NoteTexts]).
         List<(string, List<string>)> dropdownSource = groupPaths
             .GroupBy(p => GetPreviewGroupName(p))
-            .Select(g => (g.Key, g.Select(p => p).OrderBy(p => p).ToList()))
+            .Select(g => (g.Key, g.OrderBy(p => p).ToList()))
             .ToList();
 
         Dropdown.SetSource(dropdownSource);

@@ -20,7 +20,7 @@ namespace WKLocalizationDebugger.IMGUI.Tabs
         {
         }
 
-        public void Draw(Imui.Core.ImGui gui)
+        public void Draw(ImGui gui)
         {
             ImSeparator.Separator(gui, "UI.Window".AsSpan());
             gui.DrawConfigEntry(ConfigManager.ToggleWindowKey);
