@@ -64,9 +64,8 @@ namespace WKLocalizationDebugger.IMGUI.Controls
             var fontSampleSize = ConfigManager.FontSampleSize?.Value ?? 16;
             // OS-dependent ttf / otf file
             var font = new Font(fontFilePath);
-            var softRender = ImGlyphRenderMode.InterSDF;
 
-            gui.TextDrawer.LoadFont(font, fontSampleSize, softRender);
+            gui.TextDrawer.LoadFont(font, fontSampleSize, ImGlyphRenderMode.InterSDF);
         }
 
         public static void UnloadFont(ImGui gui)
